@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public class Ddong4 : MonoBehaviour {
+	
+	AddScoreManager addScoreManager;
+	bool isDestory;
+	tk2dSprite ddongSprite;
+	int destoryTime = 50;
+	
+	// Use this for initialization
+	void Start () {
+		ddongSprite = gameObject.GetComponent("tk2dSprite") as tk2dSprite;
+		addScoreManager = GameObject.Find ("AddScoreManager").GetComponent<AddScoreManager>();
+	}
+	
+	// Use this for initialization
+	void Awake () {
+	}
+	
+	void OnTriggerEnter(Collider other) {
+		
+		// Hitting WALL1 freezes the object and starts its fade; after that, touching HERO no
+		// longer counts.
+		if(other.gameObject.tag == "WALL1") {
+			gameObject.rigidbody.isKinematic = true;
+			isDestory = true;
+		} else if(other.gameObject.tag == "HERO") {
+			if(!isDestory){
+				float xPos = gameObject.transform.position.x;
+				float yPos = gameObject.transform.position.y;
+				
+				if(GameManager.GetInstance().getGameState() == GameManager.STATE_GAME_START) {
+					// During fever time the golden item is not counted, but the 1000 points and
+					// their sound are still given.
+					if(GameManager.GetInstance().getSubGameState() != GameManager.SUBSTATE_FEVERTIME) {
+						GameManager.GetInstance().addGoldenDdong();
+					}
+					// Exactly 1000 selects the second score clip in makeScore.
+					addScoreManager.makeScore(1000, new Vector3(xPos, yPos, -3));
+				}
+				Destroy(gameObject.transform.parent.gameObject);
+			}
+		}
+	}
+	
+	void OnCollisionEnter(Collision other) {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if (isDestory) {
+			// It fades 0.02 alpha per frame for 50 frames before the parent is destroyed.
+			if(destoryTime <=0) {
+				Destroy(gameObject.transform.parent.gameObject);
+			}
+			destoryTime--;
+			ddongSprite.color = new Color(1f,1f,1f, ddongSprite.color.a - 0.02f);
+		}
+	}
+}
