@@ -168,9 +168,10 @@ public static class Host {
 		} else if ((command == "hit" || command == "land") && words.Length == 2) {
 			Collider item = falling(words[1]);
 			if (item == null) return "no falling " + words[1];
-			item.gameObject.SendMessage("OnTriggerEnter", command == "hit" ? heroCollider : groundCollider);
-			if (command == "hit") heroCollider.gameObject.SendMessage("OnTriggerEnter", item);
-			Engine.frame();
+			Engine.frame(() => {
+				item.gameObject.SendMessage("OnTriggerEnter", command == "hit" ? heroCollider : groundCollider);
+				if (command == "hit") heroCollider.gameObject.SendMessage("OnTriggerEnter", item);
+			});
 		} else {
 			return "unknown command: " + line;
 		}

@@ -78,7 +78,6 @@ public class HeroManager : MonoBehaviour {
 					// bonusTime starts at 1, so 30 points come after 39 frames above the line,
 					// then every 40.
 					if(bonusTime % 40 == 0) {
-						GameManager.GetInstance().addScore(30);
 						addScoreManager.makeScore(30,new Vector3(0,0,-2));
 					}
 						bonusTime ++;
