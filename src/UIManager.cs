@@ -109,8 +109,7 @@ public class UIManager : MonoBehaviour {
 
 	public void addGoldenDdong() {
 		nowGoldenDdong++;
-		// The third golden item starts fever and the counter goes back to 0; the label is not
-		// updated on this path, so it stays at the previous value until the next update.
+		// The third golden item starts fever and the counter goes back to 0.
 		if(nowGoldenDdong >= maxGoldenDdong) {
 			GameManager.GetInstance().setSubGameState(GameManager.SUBSTATE_FEVERTIME);
 			GameManager.GetInstance().setFeverTimeStep(1);
@@ -120,9 +119,9 @@ public class UIManager : MonoBehaviour {
 			initFeverMessage();
 		} else {
 			print("== now gold : "+nowGoldenDdong);
-			goldenNumLbael.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
-			goldenNumLbael.Commit();
 		}
+		goldenNumLbael.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
+		goldenNumLbael.Commit();
 	}
 
 	public void addScore(int addNum) {
