@@ -110,8 +110,8 @@ public static class Host {
 		}
 		Engine.addPrefab("Prefab/Message/FeverTimeLabel", obj("FeverTimeLabel", null));
 		GameObject friend = obj("FriendObject", null);
-		label("Name", friend);
 		label("Number", friend);
+		label("Name", friend);
 		label("Fr_Score", friend);
 		obj("Picture", friend).AddComponent<SpriteRenderer>();
 		Engine.addPrefab("Prefab/UserScore/FriendObject", friend);

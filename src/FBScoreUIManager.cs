@@ -40,8 +40,7 @@ public class FBScoreUIManager : MonoBehaviour {
 							Facebook.LeaderboardEntry src = leaderboard[i];
 							Facebook.LeaderboardEntry entry = new Facebook.LeaderboardEntry();
 							entry.Id = src.Id;
-							// Each name gets its original index from the response appended.
-							entry.Name = src.Name + " " + i;
+							entry.Name = src.Name;
 							entry.Score = src.Score;
 							lBoard.Add(entry);
 						}
