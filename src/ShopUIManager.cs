@@ -14,7 +14,7 @@ public class ShopUIManager : MonoBehaviour {
 	
 	}
 
-	void Awake() {
+	void OnEnable() {
 		resultUIObj.SetActive(false);
 	}
 
