@@ -27,7 +27,6 @@ namespace GoogleMobileAds.Api {
 		string adUnitId;
 		AdSize size;
 		AdPosition position;
-		bool loaded;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position) {
 			this.adUnitId = adUnitId;
@@ -36,11 +35,10 @@ namespace GoogleMobileAds.Api {
 		}
 
 		public void LoadAd(AdRequest request) {
-			loaded = true;
 		}
 
 		public void Show() {
-			GoogleMobileAds.Common.AdLog.banner(adUnitId, size, position, loaded);
+			GoogleMobileAds.Common.AdLog.banner(adUnitId, size, position);
 		}
 	}
 }
@@ -49,8 +47,8 @@ namespace GoogleMobileAds.Common {
 
 	// The namespace src/ names: here the stand-in writes what the banner would show.
 	public static class AdLog {
-		public static void banner(string adUnitId, GoogleMobileAds.Api.AdSize size, GoogleMobileAds.Api.AdPosition position, bool loaded) {
-			Debug.Log("banner ad " + adUnitId + " " + size.width + "x" + size.height + (loaded ? " shown at the " + position : " not loaded"));
+		public static void banner(string adUnitId, GoogleMobileAds.Api.AdSize size, GoogleMobileAds.Api.AdPosition position) {
+			Debug.Log("banner ad " + adUnitId + " " + size.width + "x" + size.height + " shown at the " + position);
 		}
 	}
 }

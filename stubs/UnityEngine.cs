@@ -171,12 +171,8 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture;
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
-			Sprite sprite = new Sprite();
-			sprite.texture = texture;
-			return sprite;
+			return new Sprite();
 		}
 	}
 

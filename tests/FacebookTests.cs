@@ -2,15 +2,6 @@ using Facebook;
 using Xunit;
 
 public class FacebookTests : GameTest {
-	void gameOver() {
-		play();
-		waitFor("Ddong1");
-		run("hit Ddong1");
-		waitFor("Ddong3");
-		run("hit Ddong3");
-		run("wait 71");
-	}
-
 	[Fact]
 	public void shareLogsInPostsTheBestScoreAndShowsTheBoard() {
 		gameOver();

@@ -4,11 +4,6 @@ using UnityEngine;
 using Xunit;
 
 public class FeverTests : GameTest {
-	static Dictionary<string, int> fallen(Dictionary<string, string> screen) {
-		if (screen["items"] == "none") return new Dictionary<string, int>();
-		return screen["items"].Split(' ').ToDictionary(item => item.Split(':')[0], item => int.Parse(item.Split(':')[1]));
-	}
-
 	static Dictionary<string, string> waitTo(int frame) {
 		return run("wait " + (frame - int.Parse(run("wait 0")["frame"])));
 	}
@@ -41,9 +36,9 @@ public class FeverTests : GameTest {
 
 		var before = fallen(screen);
 		var after = fallen(waitTo(start + 111));
-		Assert.Equal(before.Values.Sum() + 1, after.Values.Sum());
+		Assert.Equal(count(screen) + 1, after.Values.Sum());
 		Assert.Equal(before.GetValueOrDefault("Ddong4") + 1, after["Ddong4"]);
-		Assert.Equal(before.Values.Sum() + 2, fallen(waitTo(start + 131)).Values.Sum());
+		Assert.Equal(count(screen) + 2, count(waitTo(start + 131)));
 
 		string score = run("wait 0")["score"];
 		screen = run("hit Ddong3");
@@ -61,9 +56,9 @@ public class FeverTests : GameTest {
 		Assert.Equal("START fever 3", waitTo(start + 690)["state"]);
 		screen = waitTo(start + 691);
 		Assert.Equal("START", screen["state"]);
-		int count = fallen(screen).Values.Sum();
-		Assert.Equal(count, fallen(waitTo(start + 716)).Values.Sum());
-		Assert.Equal(count + 1, fallen(waitTo(start + 717)).Values.Sum());
-		Assert.Equal(count + 2, fallen(waitTo(start + 742)).Values.Sum());
+		int items = count(screen);
+		Assert.Equal(items, count(waitTo(start + 716)));
+		Assert.Equal(items + 1, count(waitTo(start + 717)));
+		Assert.Equal(items + 2, count(waitTo(start + 742)));
 	}
 }

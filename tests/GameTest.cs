@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,7 @@ using Xunit;
 public abstract class GameTest : IDisposable {
 	readonly TextWriter stdout = Console.Out;
 	readonly string home = Directory.GetCurrentDirectory();
-	protected readonly string folder = Directory.CreateTempSubdirectory("game").FullName;
+	readonly string folder = Directory.CreateTempSubdirectory("game").FullName;
 	readonly StringWriter console = new StringWriter();
 
 	protected GameTest() {
@@ -58,5 +59,25 @@ public abstract class GameTest : IDisposable {
 
 	protected static void play() {
 		run("press MainScene onClick_Play");
+	}
+
+	// A game of 100 points that ends on the result screen.
+	protected static void gameOver() {
+		play();
+		waitFor("Ddong1");
+		run("hit Ddong1");
+		waitFor("Ddong3");
+		run("hit Ddong3");
+		run("wait 71");
+	}
+
+	// The falling items counted by name.
+	protected static Dictionary<string, int> fallen(Dictionary<string, string> screen) {
+		if (screen["items"] == "none") return new Dictionary<string, int>();
+		return screen["items"].Split(' ').ToDictionary(item => item.Split(':')[0], item => int.Parse(item.Split(':')[1]));
+	}
+
+	protected static int count(Dictionary<string, string> screen) {
+		return fallen(screen).Values.Sum();
 	}
 }

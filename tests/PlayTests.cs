@@ -4,17 +4,12 @@ using UnityEngine;
 using Xunit;
 
 public class PlayTests : GameTest {
-	static int fallen(Dictionary<string, string> screen) {
-		if (screen["items"] == "none") return 0;
-		return screen["items"].Split(' ').Sum(item => int.Parse(item.Split(':')[1]));
-	}
-
 	[Fact]
 	public void itemsFallFromTheTopEverFaster() {
 		play();
 		List<int> spawned = new List<int>();
 		for (int frame = 2; frame <= 1000; frame++) {
-			if (fallen(run("wait 1")) > spawned.Count) spawned.Add(frame);
+			if (count(run("wait 1")) > spawned.Count) spawned.Add(frame);
 			if (frame == 31) {
 				Vector3 top = UnityEngine.Object.FindObjectsOfType<Rigidbody>().Last().transform.parent.position;
 				Assert.Equal(3.99f, top.y, 3);
@@ -28,8 +23,8 @@ public class PlayTests : GameTest {
 		// Intervals 20, 15, 10, 5, 4, 3, 2 and 1 frames, 500 frames each.
 		int[] perWindow = { 26, 33, 51, 100, 125, 167, 250, 500 };
 		foreach (int expected in perWindow) {
-			int before = fallen(run("wait 0"));
-			Assert.Equal(expected, fallen(run("wait 500")) - before);
+			int before = count(run("wait 0"));
+			Assert.Equal(expected, count(run("wait 500")) - before);
 		}
 	}
 
@@ -92,9 +87,9 @@ public class PlayTests : GameTest {
 		var screen = run("hit Ddong3");
 		Assert.Contains("sound deadClip", printed());
 		Assert.Equal("RESULT", screen["state"]);
-		int items = fallen(screen);
+		int items = count(screen);
 		screen = run("wait 69");
-		Assert.Equal(items, fallen(screen));
+		Assert.Equal(items, count(screen));
 		Assert.False(obj("PlayScene").GetComponent<AudioSource>().isPlaying);
 		Assert.Equal("PlayScene", screen["screens"]);
 		Assert.NotEqual(1f, obj("Hero").transform.localScale.x);
@@ -126,12 +121,7 @@ public class PlayTests : GameTest {
 
 	[Fact]
 	public void restartStartsAfreshUnlessTheButtonsAreLocked() {
-		play();
-		waitFor("Ddong1");
-		run("hit Ddong1");
-		waitFor("Ddong3");
-		run("hit Ddong3");
-		run("wait 71");
+		gameOver();
 		run("press ResultUI disable_btns");
 		Assert.Equal("RESULT", run("press ResultUI onClick_Restart")["state"]);
 
@@ -145,8 +135,8 @@ public class PlayTests : GameTest {
 		Assert.Equal("0/3", screen["golden"]);
 		Assert.Equal("0.00,0.00", screen["hero"]);
 		Assert.Equal(1f, obj("Hero").transform.localScale.x);
-		int items = fallen(screen);
-		Assert.Equal(items, fallen(run("wait 29")));
-		Assert.Equal(items + 1, fallen(run("wait 1")));
+		int items = count(screen);
+		Assert.Equal(items, count(run("wait 29")));
+		Assert.Equal(items + 1, count(run("wait 1")));
 	}
 }

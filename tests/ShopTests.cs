@@ -3,10 +3,7 @@ using Xunit;
 public class ShopTests : GameTest {
 	[Fact]
 	public void shopOpensBuysUnpaidAndClosesEachTime() {
-		play();
-		waitFor("Ddong3");
-		run("hit Ddong3");
-		run("wait 71");
+		gameOver();
 		for (int opening = 0; opening < 2; opening++) {
 			Assert.Equal("PlayScene,ShopUI", run("open ShopUI")["screens"]);
 			printed();
