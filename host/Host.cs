@@ -182,13 +182,20 @@ public static class Host {
 		for (int i = 0; i < n; i++) Engine.frame();
 	}
 
-	// The collider of the oldest falling item named so, or null.
-	static Collider falling(string name) {
+	// The falling items' moving parts, oldest first.
+	static List<Rigidbody> fallingItems() {
+		List<Rigidbody> items = new List<Rigidbody>();
 		foreach (Rigidbody body in UnityEngine.Object.FindObjectsOfType<Rigidbody>()) {
 			Transform root = body.transform.parent;
-			if (!body.isKinematic && root != null && root.gameObject.name == name && name.StartsWith("Ddong")) {
-				return body.GetComponent<Collider>();
-			}
+			if (!body.isKinematic && root != null && root.gameObject.name.StartsWith("Ddong")) items.Add(body);
+		}
+		return items;
+	}
+
+	// The collider of the oldest falling item named so, or null.
+	static Collider falling(string name) {
+		foreach (Rigidbody body in fallingItems()) {
+			if (body.transform.parent.gameObject.name == name) return body.GetComponent<Collider>();
 		}
 		return null;
 	}
@@ -220,11 +227,10 @@ public static class Host {
 	static string items() {
 		List<string> names = new List<string>();
 		Dictionary<string, int> counts = new Dictionary<string, int>();
-		foreach (Rigidbody body in UnityEngine.Object.FindObjectsOfType<Rigidbody>()) {
-			Transform root = body.transform.parent;
-			if (body.isKinematic || root == null || !root.gameObject.name.StartsWith("Ddong")) continue;
-			if (!counts.ContainsKey(root.gameObject.name)) names.Add(root.gameObject.name);
-			counts[root.gameObject.name] = counts.GetValueOrDefault(root.gameObject.name) + 1;
+		foreach (Rigidbody body in fallingItems()) {
+			string name = body.transform.parent.gameObject.name;
+			if (!counts.ContainsKey(name)) names.Add(name);
+			counts[name] = counts.GetValueOrDefault(name) + 1;
 		}
 		if (names.Count == 0) return "none";
 		List<string> parts = new List<string>();
