@@ -22,6 +22,8 @@ public class Ddong3 : MonoBehaviour {
 		if(other.gameObject.tag == "WALL1") {
 			gameObject.rigidbody.isKinematic = true;
 			isDestory = true;
+			// A landed hazard no longer hurts the hero.
+			gameObject.tag = "Untagged";
 			
 			if(GameManager.GetInstance().getGameState() == GameManager.STATE_GAME_START) {
 				if(GameManager.GetInstance().getSubGameState() != GameManager.SUBSTATE_FEVERTIME) {
@@ -29,7 +31,7 @@ public class Ddong3 : MonoBehaviour {
 				}
 			}			
 			
-			} else if(other.gameObject.tag == "HERO") {
+			} else if(other.gameObject.tag == "HERO" && !isDestory) {
 				isDestory = true;
 				if(GameManager.GetInstance().getSubGameState() != GameManager.SUBSTATE_FEVERTIME) {
 					gameObject.rigidbody.isKinematic = true;

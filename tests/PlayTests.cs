@@ -72,9 +72,21 @@ public class PlayTests : GameTest {
 		play();
 		waitFor("Ddong3");
 		printed();
+		Collider hazard = UnityEngine.Object.FindObjectsOfType<Ddong3>()[0].GetComponent<Collider>();
 		Assert.Equal("10", run("land Ddong3")["score"]);
 		Assert.DoesNotContain("sound", printed());
 		Assert.Null(GameObject.Find("S_10(Clone)"));
+
+		// The hero then walks into it while it fades on the ground.
+		Collider hero = obj("Hero").GetComponent<Collider>();
+		Engine.frame(() => {
+			hazard.gameObject.SendMessage("OnTriggerEnter", hero);
+			hero.gameObject.SendMessage("OnTriggerEnter", hazard);
+		});
+		var screen = run("wait 71");
+		Assert.DoesNotContain("sound", printed());
+		Assert.Equal("START", screen["state"]);
+		Assert.Equal("PlayScene", screen["screens"]);
 	}
 
 	[Fact]
