@@ -28,12 +28,15 @@ public class FBScoreUIManager : MonoBehaviour {
 		if (friendList == null) 
 		{
 			friendList = new ArrayList();
+			ArrayList requestList = friendList;
 
 			if(FacebookManager.Instance.LoggedIn)
 			{
 				FacebookManager.Instance.RequestScores(
 					(List<Facebook.LeaderboardEntry> leaderboard) =>
 					{
+						// An answer that comes after the panel closed belongs to no open board.
+						if(friendList != requestList) return;
 						lBoard = new List<Facebook.LeaderboardEntry>();
 						for(int i=0;i<leaderboard.Count;i++)
 						{
@@ -178,6 +181,8 @@ public class FBScoreUIManager : MonoBehaviour {
 		FacebookManager.Instance.RequestPicture(id, 64, 64, false, (Texture2D ttx) => 
           {
 		      Debug.Log("## image load success");
+		      // The row is gone when the panel closed before the picture came.
+		      if(obj == null) return;
 
               SpriteRenderer friendPic = obj.GetComponent<SpriteRenderer>();
               // The sprite covers the whole texture and its pivot is centred.

@@ -19,9 +19,11 @@ public static class FB {
 public class FacebookManager {
 	public static FacebookManager Instance = new FacebookManager();
 
-	// Tests set these: the user cancels the login; the stored scores, the user's and friends'.
+	// Tests set these: the user cancels the login; the stored scores, the user's and friends'; score answers wait in
+	// slowAnswers until the test runs them, as over a slow network.
 	public bool cancelLogin;
 	public List<Facebook.LeaderboardEntry> scores = new List<Facebook.LeaderboardEntry>();
+	public List<Action> slowAnswers;
 
 	const string userId = "1001";
 	const string userName = "Player";
@@ -65,7 +67,9 @@ public class FacebookManager {
 	}
 
 	public void RequestScores(Action<List<Facebook.LeaderboardEntry>> onSuccess, Action<string> onFailure) {
-		onSuccess(new List<Facebook.LeaderboardEntry>(scores));
+		Action answer = () => onSuccess(new List<Facebook.LeaderboardEntry>(scores));
+		if (slowAnswers != null) slowAnswers.Add(answer);
+		else answer();
 	}
 
 	public void RequestPicture(string id, int width, int height, bool square, Action<Texture2D> onSuccess, Action<string> onFailure) {

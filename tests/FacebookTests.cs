@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Facebook;
+using UnityEngine;
 using Xunit;
 
 public class FacebookTests : GameTest {
@@ -42,6 +46,22 @@ public class FacebookTests : GameTest {
 		Assert.Equal("PlayScene,ResultUI", screen["screens"]);
 		Assert.Empty(obj("Content").transform);
 		Assert.Equal("1. Ann 500 picture; 2. Player 100 picture; 3. Bob 50 picture", run("press ResultUI onClick_Facebook")["board"]);
+	}
+
+	[Fact]
+	public void scoresAnsweredAfterThePanelClosedAreDropped() {
+		gameOver();
+		FacebookManager.Instance.slowAnswers = new List<Action>();
+		run("press ResultUI onClick_Facebook");
+		run("press FBScoreUI closeUI");
+		FacebookManager.Instance.slowAnswers[0]();
+		run("press ResultUI onClick_Facebook");
+		run("press FBScoreUI closeUI");
+		run("press ResultUI onClick_Facebook");
+		FacebookManager.Instance.slowAnswers[1]();
+		FacebookManager.Instance.slowAnswers[2]();
+		Assert.Equal("1. Player 100 picture", run("wait 1")["board"]);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.name == "FriendObject(Clone)"));
 	}
 
 	static string textOf(string name) {
