@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class DdongManager : MonoBehaviour {
 		
-	private const int MAKE_TIME_1 = 30;
+	private const int FIRST_MAKE_TIME = 30;
 
 	/// <summary>
-	/// Spawn interval in frames. Starts at MAKE_TIME_1 and shrinks during normal play.
+	/// Spawn interval in frames. Starts at FIRST_MAKE_TIME and shrinks during normal play.
 	/// </summary>
-	private int MAKE_TIME_3 = MAKE_TIME_1;
+	private int makeTime = FIRST_MAKE_TIME;
 	
 	private int nowTime;
 	
@@ -26,14 +26,14 @@ public class DdongManager : MonoBehaviour {
 
 	private GameObject MakeDdong(int flag) {
 		int randomX = Random.Range(10, Screen.width - 10);
-		int randomY = Screen.height - 1;
-		Vector3 rangeLocation = playScene.m_camera.ScreenCamera.ScreenToWorldPoint(new Vector3(randomX, randomY, 0));
+		int topY = Screen.height - 1;
+		Vector3 rangeLocation = playScene.m_camera.ScreenCamera.ScreenToWorldPoint(new Vector3(randomX, topY, 0));
 		
-		GameObject f = Resources.Load("Prefab/Ddong/Ddong" + flag) as GameObject;
-		GameObject ff = Instantiate(f, new Vector3(rangeLocation.x, rangeLocation.y, -2f), transform.rotation) as GameObject;
-		ff.name = "Ddong" + flag;
+		GameObject prefab = Resources.Load("Prefab/Ddong/Ddong" + flag) as GameObject;
+		GameObject ddong = Instantiate(prefab, new Vector3(rangeLocation.x, rangeLocation.y, -2f), transform.rotation) as GameObject;
+		ddong.name = "Ddong" + flag;
 
-		return ff;
+		return ddong;
 	}
 	
 	
@@ -55,11 +55,11 @@ public class DdongManager : MonoBehaviour {
 				nowTime = 0;
 				stepTime = 1;
 
-				MAKE_TIME_3 = 20;
+				makeTime = 20;
 			} else if (GameManager.GetInstance().getFeverTimeStep() == 2) {
-				if (nowTime >= MAKE_TIME_3) {
+				if (nowTime >= makeTime) {
 					nowTime = 0;
-					GameObject result = MakeDdong(4);
+					MakeDdong(4);
 				}
 
 				nowTime++;
@@ -67,7 +67,7 @@ public class DdongManager : MonoBehaviour {
 				nowTime = 0;
 				stepTime = 1;
 
-				MAKE_TIME_3 = 25;
+				makeTime = 25;
 			}
 
 			return;
@@ -76,20 +76,20 @@ public class DdongManager : MonoBehaviour {
 		// Every 500 frames the interval drops by 5 while above 5, then by 1, never below 1.
 		// Example: 30, 25, 20, 15, 10, 5, 4, 3, 2, 1.
 		if (stepTime % 500 == 0) {
-			if (MAKE_TIME_3 <= 5) {
-				MAKE_TIME_3--;
+			if (makeTime <= 5) {
+				makeTime--;
 				
-				if (MAKE_TIME_3 < 1)
+				if (makeTime < 1)
 				{
-					MAKE_TIME_3 = 1;
+					makeTime = 1;
 				}
 
 			} else {
-				MAKE_TIME_3 -= 5;
+				makeTime -= 5;
 			}
 		}
 		
-		if (nowTime >= MAKE_TIME_3)
+		if (nowTime >= makeTime)
 		{
 		    nowTime = 0;
 		
@@ -121,7 +121,7 @@ public class DdongManager : MonoBehaviour {
 	public void resetGame() {
 		nowTime = 0;
 		stepTime = 1;
-		MAKE_TIME_3 = MAKE_TIME_1;
+		makeTime = FIRST_MAKE_TIME;
 	}
 	
 	/// <summary>
