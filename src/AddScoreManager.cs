@@ -43,7 +43,7 @@ public class AddScoreManager : MonoBehaviour {
 		ArrayList removeList = new ArrayList ();
 		foreach(ScoreObj so in scoreList) {
 			so.prepare();
-			if(so.isDestory == true) {
+			if(so.isDestroy == true) {
 				removeList.Add(so);
 			}
 		}

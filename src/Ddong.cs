@@ -3,9 +3,9 @@ using UnityEngine;
 public class Ddong : MonoBehaviour {
 
 	AddScoreManager addScoreManager;
-	bool isDestory;
+	bool isDestroy;
 	tk2dSprite ddongSprite;
-	int destoryTime = 50;
+	int destroyTime = 50;
 
 	// Use this for initialization
 	void Start () {
@@ -24,9 +24,9 @@ public class Ddong : MonoBehaviour {
 		// longer scores.
 		if(other.gameObject.tag == "WALL1") {
 			gameObject.rigidbody.isKinematic = true;
-			isDestory = true;
+			isDestroy = true;
 		} else if(other.gameObject.tag == "HERO") {
-			if(!isDestory){
+			if(!isDestroy){
 				float xPos = gameObject.transform.position.x;
 				float yPos = gameObject.transform.position.y;
 				
@@ -45,13 +45,13 @@ public class Ddong : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (isDestory) {
+		if (isDestroy) {
 			// It fades 0.02 alpha per frame for 50 frames, a total drop of 1.0, before the parent
 			// is destroyed.
-			if(destoryTime <=0) {
+			if(destroyTime <=0) {
 				Destroy(gameObject.transform.parent.gameObject);
 			}
-			destoryTime--;
+			destroyTime--;
 			ddongSprite.color = new Color(1f,1f,1f, ddongSprite.color.a - 0.02f);
 		}
 	}

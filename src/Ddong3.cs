@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class Ddong3 : MonoBehaviour {
 	
-	bool isDestory;
+	bool isDestroy;
 	tk2dSprite ddongSprite;
-	int destoryTime = 50;
+	int destroyTime = 50;
 	
 	// Use this for initialization
 	void Start () {
@@ -21,7 +21,7 @@ public class Ddong3 : MonoBehaviour {
 		// during fever time.
 		if(other.gameObject.tag == "WALL1") {
 			gameObject.rigidbody.isKinematic = true;
-			isDestory = true;
+			isDestroy = true;
 			// A landed hazard no longer hurts the hero.
 			gameObject.tag = "Untagged";
 			
@@ -31,8 +31,8 @@ public class Ddong3 : MonoBehaviour {
 				}
 			}			
 			
-			} else if(other.gameObject.tag == "HERO" && !isDestory) {
-				isDestory = true;
+			} else if(other.gameObject.tag == "HERO" && !isDestroy) {
+				isDestroy = true;
 				if(GameManager.GetInstance().getSubGameState() != GameManager.SUBSTATE_FEVERTIME) {
 					gameObject.rigidbody.isKinematic = true;
 					GameManager.GetInstance().setGameState(GameManager.STATE_GAME_RESULT);
@@ -46,11 +46,11 @@ public class Ddong3 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if (isDestory) {
-			if(destoryTime <=0) {
+		if (isDestroy) {
+			if(destroyTime <=0) {
 				Destroy(gameObject.transform.parent.gameObject);
 			}
-			destoryTime--;
+			destroyTime--;
 			ddongSprite.color = new Color(1f,1f,1f, ddongSprite.color.a - 0.02f);
 		}
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plain class driven from outside: prepare must be called once per frame and the owner should drop
-/// the object once isDestory is true.
+/// the object once isDestroy is true.
 /// </summary>
 public class ScoreObj {
 
@@ -11,7 +11,7 @@ public class ScoreObj {
 	tk2dTextMesh sNumLabel;
 	int aniFrame = 40;
 	float incrFrame = 0.1f;
-	public bool isDestory = false;
+	public bool isDestroy = false;
 
 	// Use this for initialization
 	public void setScoreObj (int num, Vector3 pos) {
@@ -59,7 +59,7 @@ public class ScoreObj {
 		// The object is destroyed once aniFrame drops below 0, after 41 prepare calls.
 		if(aniFrame < 0) {
 			removeObject();
-			isDestory = true;
+			isDestroy = true;
 		}
 	}
 

@@ -6,9 +6,9 @@ using UnityEngine;
 public class UIManager : MonoBehaviour {
 
 	public GameObject ScoreNumObj;
-	tk2dTextMesh scoreNumLbael;
+	tk2dTextMesh scoreNumLabel;
 	public GameObject goldenNumObj;
-	tk2dTextMesh goldenNumLbael;
+	tk2dTextMesh goldenNumLabel;
 
 	PlayScene playScene;
 	HeroManager heroManager;
@@ -36,13 +36,13 @@ public class UIManager : MonoBehaviour {
 			resultUIObj = GameObject.Find("ResultUI");
 		}
 
-		scoreNumLbael = ScoreNumObj.GetComponent<tk2dTextMesh>();
-		scoreNumLbael.text = "" + score;
-		scoreNumLbael.Commit();
+		scoreNumLabel = ScoreNumObj.GetComponent<tk2dTextMesh>();
+		scoreNumLabel.text = "" + score;
+		scoreNumLabel.Commit();
 
-		goldenNumLbael = goldenNumObj.GetComponent<tk2dTextMesh>();
-		goldenNumLbael.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
-		goldenNumLbael.Commit();
+		goldenNumLabel = goldenNumObj.GetComponent<tk2dTextMesh>();
+		goldenNumLabel.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
+		goldenNumLabel.Commit();
 	}
 
 	// Update is called once per frame
@@ -120,20 +120,20 @@ public class UIManager : MonoBehaviour {
 		} else {
 			print("== now gold : "+nowGoldenDdong);
 		}
-		goldenNumLbael.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
-		goldenNumLbael.Commit();
+		goldenNumLabel.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
+		goldenNumLabel.Commit();
 	}
 
 	public void addScore(int addNum) {
 		score = score + addNum;
-		scoreNumLbael.text = "" + score;
-		scoreNumLbael.Commit();
+		scoreNumLabel.text = "" + score;
+		scoreNumLabel.Commit();
 	}
 
 	public void setScore(int num) {
 		score = num;
-		scoreNumLbael.text = "" + score;
-		scoreNumLbael.Commit();
+		scoreNumLabel.text = "" + score;
+		scoreNumLabel.Commit();
 	}
 
 	public int getScore() {
@@ -147,8 +147,8 @@ public class UIManager : MonoBehaviour {
 	public void resetGame() {
 		setScore(0);
 		nowGoldenDdong = 0;
-		goldenNumLbael.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
-		goldenNumLbael.Commit();
+		goldenNumLabel.text = "" + nowGoldenDdong + "/" +maxGoldenDdong;
+		goldenNumLabel.Commit();
 
 		// Hides the result screen so a restarted game starts with the HUD only.
 		resultUIObj.SetActive(false);
