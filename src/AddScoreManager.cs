@@ -30,9 +30,9 @@ public class AddScoreManager : MonoBehaviour {
 		}
 
 		GameManager.GetInstance ().addScore (score);
-		ScoreObj a = new ScoreObj ();
-		a.setScoreObj (score, pos);
-		scoreList.Add (a);
+		ScoreObj scoreObj = new ScoreObj ();
+		scoreObj.setScoreObj (score, pos);
+		scoreList.Add (scoreObj);
 	}
 	
 	// Update is called once per frame
@@ -51,6 +51,5 @@ public class AddScoreManager : MonoBehaviour {
 		foreach(ScoreObj removeTarget in removeList) {
 			scoreList.Remove(removeTarget);
 		}
-		removeList = null;
 	}
 }

@@ -62,10 +62,10 @@ public class PlayScene : MonoBehaviour {
 			
 			// A 5-pixel dead zone either side of the centre keeps the hero rising straight up when
 			// the touch is near the middle.
-			int screenXbool = Screen.width/2;
-			if(Input.mousePosition.x > (screenXbool+5)) {
+			int screenCenterX = Screen.width/2;
+			if(Input.mousePosition.x > (screenCenterX+5)) {
 				heroObj.rigidbody.velocity = new Vector2(3, 3);
-			} else if(Input.mousePosition.x < (screenXbool-5)) {
+			} else if(Input.mousePosition.x < (screenCenterX-5)) {
 				heroObj.rigidbody.velocity = new Vector2(-3, 3);
 			} else {
 				heroObj.rigidbody.velocity = new Vector2(0, 3);

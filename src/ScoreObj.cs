@@ -10,7 +10,7 @@ public class ScoreObj {
 	int sNum;
 	tk2dTextMesh sNumLabel;
 	int aniFrame = 40;
-	float incrFrame = 0.1f;
+	float scale = 0.1f;
 	public bool isDestroy = false;
 
 	// Use this for initialization
@@ -20,17 +20,17 @@ public class ScoreObj {
 		// load prefab S_<num> and pop it in scale.
 		if(num == 30) {
 			string scoreFilename = "BonusAppearLabel";
-			GameObject tempQuad = (GameObject)Resources.Load("Prefab/AddScore/" + scoreFilename);
-			scoreObj = (GameObject)Object.Instantiate(tempQuad, new Vector3(0, 4.902298f, -9), tempQuad.transform.rotation);
+			GameObject prefab = (GameObject)Resources.Load("Prefab/AddScore/" + scoreFilename);
+			scoreObj = (GameObject)Object.Instantiate(prefab, new Vector3(0, 4.902298f, -9), prefab.transform.rotation);
 			scoreObj.transform.localScale = new Vector3(1, 1, 1);
 			sNumLabel = scoreObj.GetComponent<tk2dTextMesh>();
 			sNumLabel.color = new Color (1,1,1,0);
-			// Leaves the alpha at 0 to start the fade; incrFrame is not used on this path.
-			incrFrame = 0.0f;
+			// Leaves the alpha at 0 to start the fade; scale is not used on this path.
+			scale = 0.0f;
 		} else {
 			string scoreFilename = "S_" + num;
-			GameObject tempQuad = (GameObject)Resources.Load("Prefab/AddScore/" + scoreFilename);
-			scoreObj = (GameObject)Object.Instantiate(tempQuad, new Vector3(pos.x, pos.y, pos.z), tempQuad.transform.rotation);
+			GameObject prefab = (GameObject)Resources.Load("Prefab/AddScore/" + scoreFilename);
+			scoreObj = (GameObject)Object.Instantiate(prefab, pos, prefab.transform.rotation);
 			scoreObj.transform.localScale = new Vector3(0, 0, 0);
 		}
 	}
@@ -49,11 +49,11 @@ public class ScoreObj {
 			scoreObj.transform.position = new Vector3(scoreObj.transform.position.x, scoreObj.transform.position.y + 0.01f, -9);
 		} else {
 			if(aniFrame > 19) {
-				incrFrame += 0.1f;
+				scale += 0.1f;
 			} else {
-				incrFrame -= 0.1f;
+				scale -= 0.1f;
 			}
-			scoreObj.transform.localScale = new Vector3(incrFrame, incrFrame, incrFrame);
+			scoreObj.transform.localScale = new Vector3(scale, scale, scale);
 		}
 
 		// The object is destroyed once aniFrame drops below 0, after 41 prepare calls.

@@ -78,8 +78,8 @@ public class UIManager : MonoBehaviour {
 		Vector3 mp;
 		int mPointX = -300;
 		mp = playScene.m_camera.ScreenCamera.ScreenToWorldPoint(new Vector3(mPointX, mPointY, 0.0f));
-		GameObject tempQuad = (GameObject)Resources.Load("Prefab/Message/FeverTimeLabel");
-		feverLabelObj = (GameObject)Object.Instantiate(tempQuad, new Vector3(mp.x,mp.y,-9), transform.rotation);
+		GameObject prefab = (GameObject)Resources.Load("Prefab/Message/FeverTimeLabel");
+		feverLabelObj = (GameObject)Object.Instantiate(prefab, new Vector3(mp.x,mp.y,-9), transform.rotation);
 
 		moveFeverMessage ();
 		heroManager.scaleUp ();
