@@ -20,8 +20,8 @@ public class FBScoreUIManager : MonoBehaviour {
 	}
 	
 	void OnEnable() {
-		tk2dTextMesh label0 = GameObject.Find ("NowScResultLabel").GetComponent<tk2dTextMesh>();
-		label0.text = GameManager.GetInstance().getBestScore() + "";
+		tk2dTextMesh bestScoreLabel = GameObject.Find ("NowScResultLabel").GetComponent<tk2dTextMesh>();
+		bestScoreLabel.text = GameManager.GetInstance().getBestScore() + "";
 
 		// friendList is null only on first enable or after OnDisable, so each opening rebuilds the
 		// board. When not logged in, the list stays empty.
@@ -48,14 +48,13 @@ public class FBScoreUIManager : MonoBehaviour {
 							lBoard.Add(entry);
 						}
 
-						float yPos = 0.0f;
 						// One identical FriendObject is created per entry. Row i of friendList is
 						// paired with entry i of the sorted lBoard.
 						foreach ( var entry in lBoard)
 						{
-							GameObject f = Resources.Load("Prefab/UserScore/FriendObject") as GameObject;
-							GameObject ff = (GameObject)Instantiate(f, new Vector3( 0, 0 , 0), transform.rotation) ;
-							friendList.Add(ff);
+							GameObject prefab = Resources.Load("Prefab/UserScore/FriendObject") as GameObject;
+							GameObject friendObj = (GameObject)Instantiate(prefab, new Vector3( 0, 0 , 0), transform.rotation) ;
+							friendList.Add(friendObj);
 						}
 
 						// Sort before laying out so that rank numbers follow score.
@@ -85,13 +84,6 @@ public class FBScoreUIManager : MonoBehaviour {
 			}
 		}
 		friendList = null;
-
-		if(lBoard != null) {
-			var n = lBoard.Count;
-			for (int i = n - 1; i >= 0; i--) {
-				
-			}
-		}
 		lBoard = null;
 	}
 
@@ -117,7 +109,7 @@ public class FBScoreUIManager : MonoBehaviour {
 			GameObject obj = (GameObject)friendList[i];
 			obj.transform.parent = scrollArea.contentContainer.transform;
 			obj.transform.localPosition = new Vector3(3, -saveYPos, 0f);
-			obj.transform.gameObject.SetActive(true);
+			obj.SetActive(true);
 
 			setFriendData(obj, i);
 
@@ -128,23 +120,22 @@ public class FBScoreUIManager : MonoBehaviour {
 	}
 
 	void setFriendData(GameObject obj, int index) {
-		Facebook.LeaderboardEntry f = lBoard[index];
+		Facebook.LeaderboardEntry entry = lBoard[index];
 
-		Transform tt = obj.GetComponent<Transform>();
-		foreach( Transform child in tt )
+		foreach( Transform child in obj.transform )
 		{
 			if(child.gameObject.name == "Name") {
 				tk2dTextMesh nameLabel = child.gameObject.GetComponent<tk2dTextMesh>();
-				nameLabel.text = f.Name;
+				nameLabel.text = entry.Name;
 			} else if(child.gameObject.name == "Number") {
 				tk2dTextMesh numberLabel = child.gameObject.GetComponent<tk2dTextMesh>();
 				// Rank is 1-based.
 				numberLabel.text = (index + 1) + ".";
 			} else if(child.gameObject.name == "Fr_Score") {
 				tk2dTextMesh scoreLabel = child.gameObject.GetComponent<tk2dTextMesh>();
-				scoreLabel.text = f.Score + "";
+				scoreLabel.text = entry.Score + "";
 			} else if(child.gameObject.name == "Picture") {
-				requestFriendPicture(f.Id, child.gameObject);
+				requestFriendPicture(entry.Id, child.gameObject);
 			}
 		}
 	}
@@ -178,7 +169,7 @@ public class FBScoreUIManager : MonoBehaviour {
 	}
 
 	void requestFriendPicture(string id, GameObject obj) {
-		FacebookManager.Instance.RequestPicture(id, 64, 64, false, (Texture2D ttx) => 
+		FacebookManager.Instance.RequestPicture(id, 64, 64, false, (Texture2D texture) => 
           {
 		      Debug.Log("## image load success");
 		      // The row is gone when the panel closed before the picture came.
@@ -186,7 +177,7 @@ public class FBScoreUIManager : MonoBehaviour {
 
               SpriteRenderer friendPic = obj.GetComponent<SpriteRenderer>();
               // The sprite covers the whole texture and its pivot is centred.
-              friendPic.sprite = Sprite.Create(ttx, new Rect(0f, 0f, ttx.width, ttx.height), new Vector2(0.5f, 0.5f));
+              friendPic.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
               
           }, (string reason) => 
           {
